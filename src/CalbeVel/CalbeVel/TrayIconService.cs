@@ -1,0 +1,13 @@
+using NotifyIconWpf;
+
+namespace CalbeVel;
+
+public class TrayIconService
+{
+    public TaskbarIcon? Taskbar { get; private set; }
+
+    public void SetTaskBar(TaskbarIcon taskbar)
+    {
+        this.Taskbar = taskbar;
+    }
+}
